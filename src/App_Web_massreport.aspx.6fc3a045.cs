@@ -68,7 +68,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
         {
             sampleno = "";
         }
-        if (Convert.ToString(Request.QueryString["Status"]) != "" && Convert.ToString(Request.QueryString["Status"]) != "")
+        if (Convert.ToString(Request.QueryString["Status"]) != "" && Convert.ToString(Request.QueryString["Status"]) != "null")
         {
             status = Convert.ToString(Request.QueryString["Status"]);
         }
@@ -143,10 +143,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 			dtadd = Convert.ToDateTime(todate);
 			dtadd = dtadd.AddDays(1);
 			q1 = q1 + " and ChallanDate <='" + dtadd + "'";
-		}
-		if (fromdate != "" && todate != "")
-		{
-			q1 = q1 + " and ChallanDate >='" + SqlText(fromdate) + "' and ChallanDate <='" + SqlText(todate) + "'";
 		}
 		// A CustID of 0 means all customers. Page_Load sets 0 when the query string value is empty
 		// or "null".
@@ -599,10 +595,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 			dtadd = Convert.ToDateTime(todate);
 			dtadd = dtadd.AddDays(1);
 			q1 = q1 + " and ChallanDate <='" + dtadd + "'";
-		}
-		if (fromdate != "" && todate != "")
-		{
-			q1 = q1 + " and ChallanDate >='" + SqlText(fromdate) + "' and ChallanDate <='" + SqlText(todate) + "'";
 		}
 		if (custid != 0)
 		{
@@ -1303,8 +1295,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
 						tblcelCtficateno.InnerHtml = "<b>Remark:</b>";
 						tblrowSampleCustom.Controls.Add(tblcelCtficateno);
 						tblcelCtficateno1.Align = "left";
-						// This row is labelled Remark, but its value comes from getTesterName.
-						tblcelCtficateno1.InnerHtml = "<b>" + HttpUtility.HtmlEncode(getTesterName(testid, testtypeid)) + "</b>";
+						tblcelCtficateno1.InnerHtml = "<b>" + HttpUtility.HtmlEncode(getTestRemark(testid, testtypeid)) + "</b>";
 						tblcelCtficateno1.ColSpan = 3;
 						tblrowSampleCustom.Controls.Add(tblcelCtficateno1);
 						tblSampleCustomReport.Controls.Add(tblrowSampleCustom);
@@ -1361,8 +1352,8 @@ public class MasterForms_MassReport : System.Web.UI.Page
 			}
 			if (Convert.ToString(dbobj.dbManager.DataReader["CustAddress"]) != "")
 			{
-				// The address is appended directly after the name with no separator.
-				custName = custName + Convert.ToString(dbobj.dbManager.DataReader["CustAddress"]);
+				// The address is appended after the name, separated by ", ".
+				custName = custName + ", " + Convert.ToString(dbobj.dbManager.DataReader["CustAddress"]);
 			}
 			// A missing specification name prints "--".
 			if (Convert.ToString(dbobj.dbManager.DataReader["SpecNm"]) != "")
@@ -1748,7 +1739,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
 						tblcelCtficateno.InnerHtml = "<b>Remark:</b>";
 						tblrowSampleCustom.Controls.Add(tblcelCtficateno);
 						tblcelCtficateno1.Align = "left";
-						tblcelCtficateno1.InnerHtml = "<b>" + HttpUtility.HtmlEncode(getTesterName(testid, testtypeid)) + "</b>";
+						tblcelCtficateno1.InnerHtml = "<b>" + HttpUtility.HtmlEncode(getTestRemark(testid, testtypeid)) + "</b>";
 						tblcelCtficateno1.ColSpan = 3;
 						tblrowSampleCustom.Controls.Add(tblcelCtficateno1);
 						tblSampleCustomReport.Controls.Add(tblrowSampleCustom);
