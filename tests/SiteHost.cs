@@ -115,8 +115,12 @@ public sealed class SiteHost : IDisposable
 
 	public void Dispose()
 	{
-		server.Kill(entireProcessTree: true);
-		server.WaitForExit();
+		// start.sh stops both servers on TERM.
+		Process.Start("kill", [server.Id.ToString()])!.WaitForExit();
+		if (!server.WaitForExit(10000))
+		{
+			server.Kill(entireProcessTree: true);
+		}
 		Directory.Delete(site, true);
 	}
 }

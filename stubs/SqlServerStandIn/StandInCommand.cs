@@ -68,15 +68,12 @@ namespace SqlServerStandIn
 			{
 				if (reader.Read())
 				{
-					foreach (DbParameter parameter in parameters)
+					for (int i = 0; i < reader.FieldCount; i++)
 					{
-						string column = parameter.ParameterName.TrimStart('@');
-						for (int i = 0; i < reader.FieldCount; i++)
+						int index = parameters.IndexOf("@" + reader.GetName(i));
+						if (index >= 0 && parameters[index].Direction != ParameterDirection.Input)
 						{
-							if (parameter.Direction != ParameterDirection.Input && string.Equals(reader.GetName(i), column, StringComparison.OrdinalIgnoreCase))
-							{
-								parameter.Value = reader.GetValue(i);
-							}
+							parameters[index].Value = reader.GetValue(i);
 						}
 					}
 				}
