@@ -280,7 +280,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
 				tblcelSpace = new HtmlTableCell();
 				DateTime d = DateTime.Now;
 				tblcelSpace.Align = "left";
-				tblcelSpace.InnerHtml =  "</b>" +   Convert.ToString(d.ToString("dd-MMM-yyyy")) +"</b>" ;
+				tblcelSpace.InnerHtml =  "<b>" +   Convert.ToString(d.ToString("dd-MMM-yyyy")) +"</b>" ;
 				tblcelSpace.Width = "75%";
 				tblrowSampleCustom.Controls.Add(tblcelSpace);
 				tblSampleCustomReport.Controls.Add(tblrowSampleCustom);
@@ -696,7 +696,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		tblcelCtficateno1.Align = "center";
 		DateTime d = DateTime.Now;
 		tblcelCtficateno1.Style.Add("font-weight", "bold");
-		tblcelCtficateno1.InnerHtml = "</b>" + Convert.ToString(d.ToString("dd-MMM-yyyy")) + "</b>";
+		tblcelCtficateno1.InnerHtml = "<b>" + Convert.ToString(d.ToString("dd-MMM-yyyy")) + "</b>";
 		tblrowSampleCustom.Controls.Add(tblcelCtficateno1);
 		tblSampleCustomReport.Controls.Add(tblrowSampleCustom);
 
@@ -996,7 +996,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
 				tblcelCtficateno1.Align = "center";
 				DateTime d = DateTime.Now;
 				tblcelCtficateno1.Style.Add("font-weight", "bold");
-				tblcelCtficateno1.InnerHtml = "</b>" + Convert.ToString(d.ToString("dd-MMM-yyyy")) + "</b>";
+				tblcelCtficateno1.InnerHtml = "<b>" + Convert.ToString(d.ToString("dd-MMM-yyyy")) + "</b>";
 				tblrowSampleCustom.Controls.Add(tblcelCtficateno1);
 				tblSampleCustomReport.Controls.Add(tblrowSampleCustom);
 
@@ -1437,7 +1437,7 @@ public class MasterForms_MassReport : System.Web.UI.Page
 				tblcelCtficateno1.Align = "center";
 				DateTime d = DateTime.Now;
 				tblcelCtficateno1.Style.Add("font-weight", "bold");
-				tblcelCtficateno1.InnerHtml = "</b>" + Convert.ToString(d.ToString("dd-MMM-yyyy")) + "</b>";
+				tblcelCtficateno1.InnerHtml = "<b>" + Convert.ToString(d.ToString("dd-MMM-yyyy")) + "</b>";
 				tblrowSampleCustom.Controls.Add(tblcelCtficateno1);
 				tblSampleCustomReport.Controls.Add(tblrowSampleCustom);
 

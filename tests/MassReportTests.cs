@@ -83,9 +83,14 @@ public class MassReportTests : IClassFixture<SiteHost>
 	[Fact]
 	public async Task DateFiltersKeepWholeDays()
 	{
-		string both = Text(await host.Get(host.Url(fromDate: "10-Mar-2026", toDate: "10-Mar-2026")));
+		string url = host.Url(fromDate: "10-Mar-2026", toDate: "10-Mar-2026");
+		string sheet = await host.Get(url);
+		string both = Text(sheet);
 		Assert.Contains(Challan1Sheet, both);
 		Assert.DoesNotContain(Challan2Sheet, both);
+		string certificates = Text(await host.Choose(url, sheet, "rdbtnCustomReport"));
+		Assert.Contains("Certificate No: S-1001", certificates);
+		Assert.DoesNotContain("S-2001", certificates);
 		string fromOnly = Text(await host.Get(host.Url(fromDate: "11-Mar-2026")));
 		Assert.DoesNotContain(Challan1Sheet, fromOnly);
 		Assert.Contains(Challan2Sheet, fromOnly);
