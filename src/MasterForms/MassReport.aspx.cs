@@ -209,18 +209,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		dbobj.dbManager.CreateParameters(14);
 		// Flag 15 selects the challan's items. Status "Tested" is passed alongside, so which items
 		// come back depends on the procedure.
-		dbobj.dbManager.AddParameters(0, "@flag", (object)15, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@ItemID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@ChallanID", (object)challanID, "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@ItemNm", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@ItemDescription", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(0, "@flag", 15, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@ItemID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@ChallanID", challanID, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@ItemNm", "", "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@ItemDescription", "", "Input", 0);
 		dbobj.dbManager.AddParameters(5, "@Qty", "0", "Input", 0);
 		dbobj.dbManager.AddParameters(6, "@Returnable", "0", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@Specification", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@Grade", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@Specification", "", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@Grade", "", "Input", 0);
 		dbobj.dbManager.AddParameters(9, "@Status", "Tested", "Input", 0);
-		dbobj.dbManager.AddParameters(10, "@SpecimenID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(11, "@ResultId", (object)0, "Output", 0);
+		dbobj.dbManager.AddParameters(10, "@SpecimenID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(11, "@ResultId", 0, "Output", 0);
 		dbobj.dbManager.AddParameters(12, "@OutParaID", "inoutparam", "Output", 150);
 		dbobj.dbManager.AddParameters(13, "@OutParaTable", "inoutparam", "Output", 150);
 		DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
@@ -295,15 +295,15 @@ public class MasterForms_MassReport : System.Web.UI.Page
 					dbobj.dbManager.CreateParameters(11);
 					// Flag 13 lists the tests recorded for the item, one row per test and test
 					// type.
-					dbobj.dbManager.AddParameters(0, "@flag", (object)13, "Input", 0);
-					dbobj.dbManager.AddParameters(1, "@TestID", (object)0, "Input", 0);
+					dbobj.dbManager.AddParameters(0, "@flag", 13, "Input", 0);
+					dbobj.dbManager.AddParameters(1, "@TestID", 0, "Input", 0);
 					dbobj.dbManager.AddParameters(2, "@ItemID", ItemId, "Input", 0);
 					dbobj.dbManager.AddParameters(3, "@ParaID", "0", "Input", 0);
 					dbobj.dbManager.AddParameters(4, "@TestTypeID", "0", "Input", 0);
 					dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
 					dbobj.dbManager.AddParameters(6, "@Result", "", "Input", 0);
 					dbobj.dbManager.AddParameters(7, "@Remark", "", "Input", 0);
-					dbobj.dbManager.AddParameters(8, "@ResultId", (object)0, "Output", 0);
+					dbobj.dbManager.AddParameters(8, "@ResultId", 0, "Output", 0);
 					dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", "Output", 150);
 					dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", "Output", 150);
 					DataSet ds1 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
@@ -398,18 +398,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 							// Flag 9 lists the parameters for the test type. ItemId is passed in
 							// the @ParaID slot, so the procedure receives the item through that
 							// parameter.
-							dbobj.dbManager.AddParameters(0, "@flag", (object)9, "Input", 0);
+							dbobj.dbManager.AddParameters(0, "@flag", 9, "Input", 0);
 							dbobj.dbManager.AddParameters(1, "@ParaID", ItemId, "Input", 0);
-							dbobj.dbManager.AddParameters(2, "@ParaNm", (object)"temp", "Input", 0);
-							dbobj.dbManager.AddParameters(3, "@ParaNomenclature", (object)"temp", "Input", 0);
-							dbobj.dbManager.AddParameters(4, "@ParaDescription", (object)"temp", "Input", 0);
+							dbobj.dbManager.AddParameters(2, "@ParaNm", "temp", "Input", 0);
+							dbobj.dbManager.AddParameters(3, "@ParaNomenclature", "temp", "Input", 0);
+							dbobj.dbManager.AddParameters(4, "@ParaDescription", "temp", "Input", 0);
 							dbobj.dbManager.AddParameters(5, "@TestTypeID", testtypeid, "Input", 0);
-							dbobj.dbManager.AddParameters(6, "@Unit", (object)"", "Input", 0);
+							dbobj.dbManager.AddParameters(6, "@Unit", "", "Input", 0);
 							dbobj.dbManager.AddParameters(7, "@ParaDataType", "", "Input", 0);
-							dbobj.dbManager.AddParameters(8, "@SetAsDefault", (object)"0", "Input", 0);
-							dbobj.dbManager.AddParameters(9, "@ResultId", (object)"inoutparam", "Output", 150);
-							dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-							dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(8, "@SetAsDefault", "0", "Input", 0);
+							dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 							dsSubParam = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestParaMaster");
 							// Tables[0] is read without a count check, so the procedure must
 							// always return at least one table.
@@ -424,17 +424,17 @@ public class MasterForms_MassReport : System.Web.UI.Page
 								dbobj.dbManager.CreateParameters(11);
 								// Flag 11 fetches stored results for one item, parameter and test
 								// type. Each returned row is one result cell.
-								dbobj.dbManager.AddParameters(0, "@flag", (object)11, "Input", 0);
-								dbobj.dbManager.AddParameters(1, "@TestID", (object)"0", "Input", 0);
+								dbobj.dbManager.AddParameters(0, "@flag", 11, "Input", 0);
+								dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input", 0);
 								dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(ItemId), "Input", 0);
 								dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(dsSubParam.Tables[0].Rows[b]["ParaID"]), "Input", 0);
 								dbobj.dbManager.AddParameters(4, "@TestTypeID", testtypeid, "Input", 0);
-								dbobj.dbManager.AddParameters(5, "@SampleIterationNo", (object)"0", "Input", 0);
-								dbobj.dbManager.AddParameters(6, "@Result", (object)"", "Input", 0);
-								dbobj.dbManager.AddParameters(7, "@Remark", (object)"", "Input", 0);
-								dbobj.dbManager.AddParameters(8, "@ResultId", (object)0, "Output", 0);
-								dbobj.dbManager.AddParameters(9, "@OutParaID", (object)"inoutparam", "Output", 150);
-								dbobj.dbManager.AddParameters(10, "@OutParaTable", (object)"inoutparam", "Output", 150);
+								dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
+								dbobj.dbManager.AddParameters(6, "@Result", "", "Input", 0);
+								dbobj.dbManager.AddParameters(7, "@Remark", "", "Input", 0);
+								dbobj.dbManager.AddParameters(8, "@ResultId", 0, "Output", 0);
+								dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", "Output", 150);
+								dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", "Output", 150);
 								DataSet ds2 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
 								if (ds2.Tables.Count > 0)
 								{
@@ -654,18 +654,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		dbobj.dbManager.CreateParameters(14);
 		// Flag 14 with an empty status returns the challan's items, but the result is not used by
 		// the header below.
-		dbobj.dbManager.AddParameters(0, "@flag", (object)14, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@ItemID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@ChallanID", (object)challanID, "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@ItemNm", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@ItemDescription", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(0, "@flag", 14, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@ItemID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@ChallanID", challanID, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@ItemNm", "", "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@ItemDescription", "", "Input", 0);
 		dbobj.dbManager.AddParameters(5, "@Qty", "0", "Input", 0);
 		dbobj.dbManager.AddParameters(6, "@Returnable", "0", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@Specification", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@Grade", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@Specification", "", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@Grade", "", "Input", 0);
 		dbobj.dbManager.AddParameters(9, "@Status", "", "Input", 0);
-		dbobj.dbManager.AddParameters(10, "@SpecimenID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(11, "@ResultId", (object)0, "Output", 0);
+		dbobj.dbManager.AddParameters(10, "@SpecimenID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(11, "@ResultId", 0, "Output", 0);
 		dbobj.dbManager.AddParameters(12, "@OutParaID", "inoutparam", "Output", 150);
 		dbobj.dbManager.AddParameters(13, "@OutParaTable", "inoutparam", "Output", 150);
 		DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
@@ -769,18 +769,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		int testid = 0;
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(12);
-		dbobj.dbManager.AddParameters(0, "@flag", (object)3, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@TestID", (object)0, "Input", 0);
+		dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@TestID", 0, "Input", 0);
 		dbobj.dbManager.AddParameters(2, "@TestedDate", DateTime.Now, "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@ItemID", (object)(System.Convert.ToInt32(ItemID)), "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@ItemID", ItemID, "Input", 0);
 		dbobj.dbManager.AddParameters(4, "@Result", "", "Input", 0);
 		dbobj.dbManager.AddParameters(5, "@Remark", "", "Input", 0);
-		dbobj.dbManager.AddParameters(6, "@Assignedto", (object)0, "Input", 0);
+		dbobj.dbManager.AddParameters(6, "@Assignedto", 0, "Input", 0);
 		dbobj.dbManager.AddParameters(7, "@AssignedDate", DateTime.Now, "Input", 0);
 		dbobj.dbManager.AddParameters(8, "@Department", "0", "Input", 0);
-		dbobj.dbManager.AddParameters(9, "@ResultId", (object)0, "Output", 0);
-		dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(9, "@ResultId", 0, "Output", 0);
+		dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 		dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbSampleTest");
 		// The first procedure call reports success through parameter 9 equal to "1" and returns
 		// the test id in parameter 10. Only then is the quantity looked up. Otherwise quantity
@@ -796,11 +796,11 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		{
 			dbobj.dbManager.Open();
 			dbobj.dbManager.CreateParameters(7);
-			dbobj.dbManager.AddParameters(0, "@flag", (object)3, "Input", 0);
-			dbobj.dbManager.AddParameters(1, "@TestID", (object)testid, "Input", 0);
-			dbobj.dbManager.AddParameters(2, "@TestTypeID", (object)System.Convert.ToInt32(testtypeid), "Input", 0);
-			dbobj.dbManager.AddParameters(3, "@Quantity", (object)0, "Input", 0);
-			dbobj.dbManager.AddParameters(4, "@ResultId", (object)0, "Output", 0);
+			dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
+			dbobj.dbManager.AddParameters(1, "@TestID", testid, "Input", 0);
+			dbobj.dbManager.AddParameters(2, "@TestTypeID", testtypeid, "Input", 0);
+			dbobj.dbManager.AddParameters(3, "@Quantity", 0, "Input", 0);
+			dbobj.dbManager.AddParameters(4, "@ResultId", 0, "Output", 0);
 			dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
 			dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", "Output", 150);
 			// ExecuteScalar's first column is taken as the quantity. Convert.ToInt32 turns a null
@@ -818,18 +818,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		string name = "";
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(12);
-		dbobj.dbManager.AddParameters(0, "@flag", (object)3, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@TestMethodID", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@TestID", (object)(System.Convert.ToInt32(testid)), "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@TestTypeId", (object)(System.Convert.ToInt32(testtypeid)), "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@Remark", (object)"Satisfactory", "Input", 0);
-		dbobj.dbManager.AddParameters(5, "@UserID", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(6, "@Observation", (object)"--", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@AssignedToRole", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@TestTypeStatus", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(9, "@ResultId", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@TestID", testid, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", "Input", 0);
+		dbobj.dbManager.AddParameters(5, "@UserID", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(6, "@Observation", "--", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@AssignedToRole", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@TestTypeStatus", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 
 		dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
 
@@ -850,18 +850,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		string name = "";
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(12);
-		dbobj.dbManager.AddParameters(0, "@flag", (object)7, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@TestMethodID", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@TestID", (object)(System.Convert.ToInt32(testid)), "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@TestTypeId", (object)(System.Convert.ToInt32(testtypeid)), "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@Remark", (object)"Satisfactory", "Input", 0);
-		dbobj.dbManager.AddParameters(5, "@UserID", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(6, "@Observation", (object)"--", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@AssignedToRole", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@TestTypeStatus", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(9, "@ResultId", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(0, "@flag", 7, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@TestID", testid, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", "Input", 0);
+		dbobj.dbManager.AddParameters(5, "@UserID", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(6, "@Observation", "--", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@AssignedToRole", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@TestTypeStatus", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 
 		dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
 
@@ -885,18 +885,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		string name = "";
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(12);
-		dbobj.dbManager.AddParameters(0, "@flag", (object)7, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@TestMethodID", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@TestID", (object)(System.Convert.ToInt32(testid)), "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@TestTypeId", (object)(System.Convert.ToInt32(testtypeid)), "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@Remark", (object)"Satisfactory", "Input", 0);
-		dbobj.dbManager.AddParameters(5, "@UserID", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(6, "@Observation", (object)"--", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@AssignedToRole", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@TestTypeStatus", (object)"0", "Input", 0);
-		dbobj.dbManager.AddParameters(9, "@ResultId", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-		dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(0, "@flag", 7, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@TestID", testid, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", "Input", 0);
+		dbobj.dbManager.AddParameters(5, "@UserID", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(6, "@Observation", "--", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@AssignedToRole", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@TestTypeStatus", "0", "Input", 0);
+		dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+		dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 
 		dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
 
@@ -939,18 +939,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		string speacification = "";
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(14);
-		dbobj.dbManager.AddParameters(0, "@flag", (object)15, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@ItemID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@ChallanID", (object)challanID, "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@ItemNm", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@ItemDescription", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(0, "@flag", 15, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@ItemID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@ChallanID", challanID, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@ItemNm", "", "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@ItemDescription", "", "Input", 0);
 		dbobj.dbManager.AddParameters(5, "@Qty", "0", "Input", 0);
 		dbobj.dbManager.AddParameters(6, "@Returnable", "0", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@Specification", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@Grade", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@Specification", "", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@Grade", "", "Input", 0);
 		dbobj.dbManager.AddParameters(9, "@Status", "Tested", "Input", 0);
-		dbobj.dbManager.AddParameters(10, "@SpecimenID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(11, "@ResultId", (object)0, "Output", 0);
+		dbobj.dbManager.AddParameters(10, "@SpecimenID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(11, "@ResultId", 0, "Output", 0);
 		dbobj.dbManager.AddParameters(12, "@OutParaID", "inoutparam", "Output", 150);
 		dbobj.dbManager.AddParameters(13, "@OutParaTable", "inoutparam", "Output", 150);
 		DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
@@ -1075,17 +1075,17 @@ public class MasterForms_MassReport : System.Web.UI.Page
 				dbobj.dbManager.CreateParameters(11);
 				// Flag 12 lists the test types for the item, and includes TestTypeNm, which is
 				// printed as a section heading.
-				dbobj.dbManager.AddParameters(0, "@flag", (object)12, "Input", 0);
-				dbobj.dbManager.AddParameters(1, "@TestID", (object)"0", "Input", 0);
+				dbobj.dbManager.AddParameters(0, "@flag", 12, "Input", 0);
+				dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(ItemId), "Input", 0);
 				dbobj.dbManager.AddParameters(3, "@ParaID", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(4, "@TestTypeID", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(6, "@Result", "", "Input", 0);
 				dbobj.dbManager.AddParameters(7, "@Remark", "", "Input", 0);
-				dbobj.dbManager.AddParameters(8, "@ResultId", (object)0, "Output", 0);
-				dbobj.dbManager.AddParameters(9, "@OutParaID", (object)"inoutparam", "Output", 150);
-				dbobj.dbManager.AddParameters(10, "@OutParaTable", (object)"inoutparam", "Output", 150);
+				dbobj.dbManager.AddParameters(8, "@ResultId", 0, "Output", 0);
+				dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", "Output", 150);
+				dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", "Output", 150);
 				DataSet ds1 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
 				HtmlTableRow tblrowSubReport1 = new HtmlTableRow();
 				HtmlTableCell tblcelSubreport1 = new HtmlTableCell();
@@ -1169,18 +1169,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 						dbobj.dbManager.Open();
 						dbobj.dbManager.CreateParameters(12);
 						// Flag 10 lists the test type's parameters along with their Unit column.
-						dbobj.dbManager.AddParameters(0, "@flag", (object)10, "Input", 0);
+						dbobj.dbManager.AddParameters(0, "@flag", 10, "Input", 0);
 						dbobj.dbManager.AddParameters(1, "@ParaID", ItemId, "Input", 0);
-						dbobj.dbManager.AddParameters(2, "@ParaNm", (object)"temp", "Input", 0);
-						dbobj.dbManager.AddParameters(3, "@ParaNomenclature", (object)"temp", "Input", 0);
-						dbobj.dbManager.AddParameters(4, "@ParaDescription", (object)"temp", "Input", 0);
+						dbobj.dbManager.AddParameters(2, "@ParaNm", "temp", "Input", 0);
+						dbobj.dbManager.AddParameters(3, "@ParaNomenclature", "temp", "Input", 0);
+						dbobj.dbManager.AddParameters(4, "@ParaDescription", "temp", "Input", 0);
 						dbobj.dbManager.AddParameters(5, "@TestTypeID", testtypeid, "Input", 0);
-						dbobj.dbManager.AddParameters(6, "@Unit", (object)"", "Input", 0);
+						dbobj.dbManager.AddParameters(6, "@Unit", "", "Input", 0);
 						dbobj.dbManager.AddParameters(7, "@ParaDataType", "", "Input", 0);
-						dbobj.dbManager.AddParameters(8, "@SetAsDefault", (object)"0", "Input", 0);
-						dbobj.dbManager.AddParameters(9, "@ResultId", (object)"inoutparam", "Output", 150);
-						dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-						dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+						dbobj.dbManager.AddParameters(8, "@SetAsDefault", "0", "Input", 0);
+						dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
+						dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+						dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 						DataSet dsSubParam1 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestParaMaster");
 						for (int b = 0; b < dsSubParam1.Tables[0].Rows.Count; b++)
 						{
@@ -1204,17 +1204,17 @@ public class MasterForms_MassReport : System.Web.UI.Page
 
 							dbobj.dbManager.Open();
 							dbobj.dbManager.CreateParameters(11);
-							dbobj.dbManager.AddParameters(0, "@flag", (object)11, "Input", 0);
-							dbobj.dbManager.AddParameters(1, "@TestID", (object)"0", "Input", 0);
+							dbobj.dbManager.AddParameters(0, "@flag", 11, "Input", 0);
+							dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input", 0);
 							dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(ItemId), "Input", 0);
 							dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(dsSubParam1.Tables[0].Rows[b]["ParaID"]), "Input", 0);
 							dbobj.dbManager.AddParameters(4, "@TestTypeID", testtypeid, "Input", 0);
-							dbobj.dbManager.AddParameters(5, "@SampleIterationNo", (object)"0", "Input", 0);
-							dbobj.dbManager.AddParameters(6, "@Result", (object)"", "Input", 0);
-							dbobj.dbManager.AddParameters(7, "@Remark", (object)"", "Input", 0);
-							dbobj.dbManager.AddParameters(8, "@ResultId", (object)0, "Output", 0);
-							dbobj.dbManager.AddParameters(9, "@OutParaID", (object)"inoutparam", "Output", 150);
-							dbobj.dbManager.AddParameters(10, "@OutParaTable", (object)"inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
+							dbobj.dbManager.AddParameters(6, "@Result", "", "Input", 0);
+							dbobj.dbManager.AddParameters(7, "@Remark", "", "Input", 0);
+							dbobj.dbManager.AddParameters(8, "@ResultId", 0, "Output", 0);
+							dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", "Output", 150);
 							DataSet ds2 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
 							if (ds2.Tables.Count > 0)
 							{
@@ -1374,18 +1374,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(14);
 		// Flag 14 with status "Tested" fetches the items printed on the certificate.
-		dbobj.dbManager.AddParameters(0, "@flag", (object)14, "Input", 0);
-		dbobj.dbManager.AddParameters(1, "@ItemID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(2, "@ChallanID", (object)challanID, "Input", 0);
-		dbobj.dbManager.AddParameters(3, "@ItemNm", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(4, "@ItemDescription", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(0, "@flag", 14, "Input", 0);
+		dbobj.dbManager.AddParameters(1, "@ItemID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(2, "@ChallanID", challanID, "Input", 0);
+		dbobj.dbManager.AddParameters(3, "@ItemNm", "", "Input", 0);
+		dbobj.dbManager.AddParameters(4, "@ItemDescription", "", "Input", 0);
 		dbobj.dbManager.AddParameters(5, "@Qty", "0", "Input", 0);
 		dbobj.dbManager.AddParameters(6, "@Returnable", "0", "Input", 0);
-		dbobj.dbManager.AddParameters(7, "@Specification", (object)"", "Input", 0);
-		dbobj.dbManager.AddParameters(8, "@Grade", (object)"", "Input", 0);
+		dbobj.dbManager.AddParameters(7, "@Specification", "", "Input", 0);
+		dbobj.dbManager.AddParameters(8, "@Grade", "", "Input", 0);
 		dbobj.dbManager.AddParameters(9, "@Status", "Tested", "Input", 0);
-		dbobj.dbManager.AddParameters(10, "@SpecimenID", (object)0, "Input", 0);
-		dbobj.dbManager.AddParameters(11, "@ResultId", (object)0, "Output", 0);
+		dbobj.dbManager.AddParameters(10, "@SpecimenID", 0, "Input", 0);
+		dbobj.dbManager.AddParameters(11, "@ResultId", 0, "Output", 0);
 		dbobj.dbManager.AddParameters(12, "@OutParaID", "inoutparam", "Output", 150);
 		dbobj.dbManager.AddParameters(13, "@OutParaTable", "inoutparam", "Output", 150);
 		DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
@@ -1515,17 +1515,17 @@ public class MasterForms_MassReport : System.Web.UI.Page
 				dbobj.dbManager.CreateParameters(11);
 				// Flag 12 returns the item's tests together with the TestTypeNm heading shown for
 				// each section.
-				dbobj.dbManager.AddParameters(0, "@flag", (object)12, "Input", 0);
-				dbobj.dbManager.AddParameters(1, "@TestID", (object)"0", "Input", 0);
+				dbobj.dbManager.AddParameters(0, "@flag", 12, "Input", 0);
+				dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(ItemId), "Input", 0);
 				dbobj.dbManager.AddParameters(3, "@ParaID", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(4, "@TestTypeID", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
 				dbobj.dbManager.AddParameters(6, "@Result", "", "Input", 0);
 				dbobj.dbManager.AddParameters(7, "@Remark", "", "Input", 0);
-				dbobj.dbManager.AddParameters(8, "@ResultId", (object)0, "Output", 0);
-				dbobj.dbManager.AddParameters(9, "@OutParaID", (object)"inoutparam", "Output", 150);
-				dbobj.dbManager.AddParameters(10, "@OutParaTable", (object)"inoutparam", "Output", 150);
+				dbobj.dbManager.AddParameters(8, "@ResultId", 0, "Output", 0);
+				dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", "Output", 150);
+				dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", "Output", 150);
 				DataSet ds1 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
 				// The connection is closed after each fetched data set and reopened before the
 				// next call.
@@ -1611,18 +1611,18 @@ public class MasterForms_MassReport : System.Web.UI.Page
 						dbobj.dbManager.CreateParameters(12);
 						// Flag 10 returns each parameter with UnitNm. The certificate reads
 						// UnitNm, while the internal certificate reads Unit.
-						dbobj.dbManager.AddParameters(0, "@flag", (object)10, "Input", 0);
+						dbobj.dbManager.AddParameters(0, "@flag", 10, "Input", 0);
 						dbobj.dbManager.AddParameters(1, "@ParaID", ItemId, "Input", 0);
-						dbobj.dbManager.AddParameters(2, "@ParaNm", (object)"temp", "Input", 0);
-						dbobj.dbManager.AddParameters(3, "@ParaNomenclature", (object)"temp", "Input", 0);
-						dbobj.dbManager.AddParameters(4, "@ParaDescription", (object)"temp", "Input", 0);
+						dbobj.dbManager.AddParameters(2, "@ParaNm", "temp", "Input", 0);
+						dbobj.dbManager.AddParameters(3, "@ParaNomenclature", "temp", "Input", 0);
+						dbobj.dbManager.AddParameters(4, "@ParaDescription", "temp", "Input", 0);
 						dbobj.dbManager.AddParameters(5, "@TestTypeID", testtypeid, "Input", 0);
-						dbobj.dbManager.AddParameters(6, "@Unit", (object)"", "Input", 0);
+						dbobj.dbManager.AddParameters(6, "@Unit", "", "Input", 0);
 						dbobj.dbManager.AddParameters(7, "@ParaDataType", "", "Input", 0);
-						dbobj.dbManager.AddParameters(8, "@SetAsDefault", (object)"0", "Input", 0);
-						dbobj.dbManager.AddParameters(9, "@ResultId", (object)"inoutparam", "Output", 150);
-						dbobj.dbManager.AddParameters(10, "@OutParaID", (object)"inoutparam", "Output", 150);
-						dbobj.dbManager.AddParameters(11, "@OutParaTable", (object)"inoutparam", "Output", 150);
+						dbobj.dbManager.AddParameters(8, "@SetAsDefault", "0", "Input", 0);
+						dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
+						dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
+						dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
 						DataSet dsSubParam1 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestParaMaster");
 						dbobj.dbManager.Close();
 						for (int m = 0; m < dsSubParam1.Tables[0].Rows.Count; m++)
@@ -1647,17 +1647,17 @@ public class MasterForms_MassReport : System.Web.UI.Page
 
 							dbobj.dbManager.Open();
 							dbobj.dbManager.CreateParameters(11);
-							dbobj.dbManager.AddParameters(0, "@flag", (object)11, "Input", 0);
-							dbobj.dbManager.AddParameters(1, "@TestID", (object)"0", "Input", 0);
+							dbobj.dbManager.AddParameters(0, "@flag", 11, "Input", 0);
+							dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input", 0);
 							dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(ItemId), "Input", 0);
 							dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(dsSubParam1.Tables[0].Rows[m]["ParaID"]), "Input", 0);
 							dbobj.dbManager.AddParameters(4, "@TestTypeID", testtypeid, "Input", 0);
-							dbobj.dbManager.AddParameters(5, "@SampleIterationNo", (object)"0", "Input", 0);
-							dbobj.dbManager.AddParameters(6, "@Result", (object)"", "Input", 0);
-							dbobj.dbManager.AddParameters(7, "@Remark", (object)"", "Input", 0);
-							dbobj.dbManager.AddParameters(8, "@ResultId", (object)0, "Output", 0);
-							dbobj.dbManager.AddParameters(9, "@OutParaID", (object)"inoutparam", "Output", 150);
-							dbobj.dbManager.AddParameters(10, "@OutParaTable", (object)"inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
+							dbobj.dbManager.AddParameters(6, "@Result", "", "Input", 0);
+							dbobj.dbManager.AddParameters(7, "@Remark", "", "Input", 0);
+							dbobj.dbManager.AddParameters(8, "@ResultId", 0, "Output", 0);
+							dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", "Output", 150);
+							dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", "Output", 150);
 							DataSet ds2 = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
 							if (ds2.Tables.Count > 0)
 							{
