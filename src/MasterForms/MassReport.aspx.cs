@@ -125,7 +125,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		if (fromdate != "" && todate != "")
 		{
 			DateTime dtadd;
-			dtadd = System.DateTime.Now;
 			dtadd = Convert.ToDateTime(todate);
 			dtadd = dtadd.AddDays(1);
 			q1 = q1 + " and ChallanDate >='" + SqlText(fromdate) + "' and ChallanDate <='" + dtadd + "'";
@@ -139,7 +138,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		if (fromdate == "" && todate != "")
 		{
 			DateTime dtadd;
-			dtadd = System.DateTime.Now;
 			dtadd = Convert.ToDateTime(todate);
 			dtadd = dtadd.AddDays(1);
 			q1 = q1 + " and ChallanDate <='" + dtadd + "'";
@@ -233,10 +231,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 				if (Convert.ToString(ds.Tables[0].Rows[i]["ItemID"]) != "")
 				{
 					ItemId = Convert.ToInt32(ds.Tables[0].Rows[i]["ItemID"]);
-				}
-				if (Convert.ToString(ds.Tables[0].Rows[i]["ItemNm"]) != "")
-				{
-					 Convert.ToString(ds.Tables[0].Rows[i]["ItemNm"]);
 				}
 				HtmlTable tblSampleCustomReport = new HtmlTable();
 				tblSampleCustomReport.Style.Add("border-collapse", "collapse");
@@ -577,7 +571,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		if (fromdate != "" && todate != "")
 		{
 			DateTime dtadd;
-			dtadd = System.DateTime.Now;
 			dtadd = Convert.ToDateTime(todate);
 			dtadd = dtadd.AddDays(1);
 			q1 = q1 + " and ChallanDate >='" + SqlText(fromdate) + "' and ChallanDate <='" + dtadd + "'";
@@ -591,7 +584,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		if (fromdate == "" && todate != "")
 		{
 			DateTime dtadd;
-			dtadd = System.DateTime.Now;
 			dtadd = Convert.ToDateTime(todate);
 			dtadd = dtadd.AddDays(1);
 			q1 = q1 + " and ChallanDate <='" + dtadd + "'";
@@ -918,7 +910,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 	{
 		string Custchallanno = "";
 		string challnaDate = "";
-		string Certificateno = "";
 		string Q1 = "select Cust_ChallanNo,REPLACE(CONVERT(VARCHAR(11), ChallanDate, 106), ' ', '-')as  ChallanDate  from tbChallanMaster tbch " + "where  tbch.challanid=" + challanID;
 		dbobj.dbManager.Open();
 		dbobj.dbManager.ExecuteReader(CommandType.Text, Q1);
@@ -936,7 +927,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		int ItemId = 0;
 		string ItemNm = "";
 		string ItemDescription = "";
-		string speacification = "";
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(14);
 		dbobj.dbManager.AddParameters(0, "@flag", 15, "Input", 0);
@@ -1328,7 +1318,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		string Custchallanno = "";
 		string challnaDate = "";
 		string custName = "";
-		string Certificateno = "";
 		string speacification = "";
 		string Q1 = "select Cust_ChallanNo,REPLACE(CONVERT(VARCHAR(11), ChallanDate, 106), ' ', '-')as  ChallanDate,CustNm,CustAddress,SpecNm" + "  from tbChallanMaster tbch inner join tbChallanItem tbi on tbi.ChallanID=tbch.ChallanID " + " inner join tbCustMaster tbcust on tbch.CustID=tbcust.CustID inner join tbSpecification tbsp on tbi.Specification=tbsp.SpecID where  tbch.challanid=" + challanID;
 		// The group by collapses the one row per challan item into one row per distinct header
@@ -1370,7 +1359,6 @@ public class MasterForms_MassReport : System.Web.UI.Page
 		int ItemId = 0;
 		string ItemNm = "";
 		string ItemDescription = "";
-		string Spec = "";
 		dbobj.dbManager.Open();
 		dbobj.dbManager.CreateParameters(14);
 		// Flag 14 with status "Tested" fetches the items printed on the certificate.
